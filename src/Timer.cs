@@ -1,0 +1,52 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Timer : Photon.MonoBehaviour
+{
+   
+    private Text timer;
+    public   float timeRound = 60;
+
+    void Start()
+    {
+        timer = GetComponent<Text>();
+    }
+
+    
+    void Update()
+    {
+
+        // Minutes and seconds without zero padding, e.g. 65.4 shows "1:5".
+        timer.text = ((int)(timeRound / 60)).ToString() + ":" + ((int)(timeRound%60)).ToString();
+
+        if (timeRound > 0)
+        {
+            timeRound -= Time.deltaTime;
+        }
+
+        if (PhotonNetwork.isMasterClient && timeRound <= 0)
+        {
+
+            // Levels cycle 1 to 6: values below 6 step up by one, 6 or more wrap to 1.
+            if (PlayerPrefs.GetInt("numberLevel") < 6)
+            {
+                PlayerPrefs.SetInt("numberLevel", PlayerPrefs.GetInt("numberLevel") + 1);
+            }
+            else
+            {
+                PlayerPrefs.SetInt("numberLevel", 1);
+            }
+
+            photonView.RPC("EndRound", PhotonTargets.All);
+        }
+        
+    }
+
+    [PunRPC]
+    void EndRound()
+    {
+        // The scene name comes from this client's own stored value, e.g. 3 gives MP_Level3.
+        PhotonNetwork.LoadLevel("MP_Level" + PlayerPrefs.GetInt("numberLevel"));
+    }
+
+}

@@ -85,7 +85,7 @@ using UnityEngine;
         //Bag Fix
         if ((currentTarget == transform || currentTarget == null || !GameObjectExtensions.GetActive(currentTarget.gameObject)))
         {
-            currentTarget = targets[UnityEngine.Random.Range(0, 11)];
+            currentTarget = targets[UnityEngine.Random.Range(0, targets.Count)];
             setterAIPath.target = currentTarget;
         }
 
@@ -93,7 +93,7 @@ using UnityEngine;
         {
             if ((currentTarget == transform || currentTarget == null || !GameObjectExtensions.GetActive(currentTarget.gameObject)))
             {
-                currentTarget = targets[UnityEngine.Random.Range(0, 11)];
+                currentTarget = targets[UnityEngine.Random.Range(0, targets.Count)];
                 setterAIPath.target = currentTarget;
             }
 

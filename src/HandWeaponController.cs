@@ -38,7 +38,7 @@ public class HandWeaponController : MonoBehaviour
                         if (PhotonNetwork.isMasterClient)
                         {
                             PhotonView pw = collision.transform.root.GetComponent<PhotonView>();
-                            pw.RPC("Damage",pw.owner,damage);
+                            pw.RPC("Damage",pw.owner,damage,wm.photonView.ownerId);
                         }
                     }
                 }

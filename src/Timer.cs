@@ -16,8 +16,8 @@ public class Timer : Photon.MonoBehaviour
     void Update()
     {
 
-        // Minutes and seconds without zero padding, e.g. 65.4 shows "1:5".
-        timer.text = ((int)(timeRound / 60)).ToString() + ":" + ((int)(timeRound%60)).ToString();
+        // Minutes and seconds, the seconds padded to two digits, e.g. 65.4 shows "1:05".
+        timer.text = ((int)(timeRound / 60)).ToString() + ":" + ((int)(timeRound%60)).ToString("00");
 
         if (timeRound > 0)
         {

@@ -105,8 +105,8 @@ public class WeaponManagerSolo : MonoBehaviour
     }
     
     /// <summary>
-    /// Fires the selected weapon a second time. Shoot calls it right after its own Shoot call, so
-    /// each accepted shot fires twice.
+    /// Fires the selected weapon, as the online remote copies replay a shot. Solo has no remote
+    /// copy, so Shoot fires once and does not call it.
     /// </summary>
     private void RPCShoot()
     {
@@ -146,7 +146,6 @@ public class WeaponManagerSolo : MonoBehaviour
 
                 timerToShoot = 0;
                 weapons[selectWeapon].GetComponent<Automatic>().Shoot();
-                RPCShoot();
 
             }
         }
@@ -158,7 +157,6 @@ public class WeaponManagerSolo : MonoBehaviour
                 {
                     timerToShoot = 0;
                     weapons[0].GetComponent<Automatic>().Shoot();
-                    RPCShoot();
                 }
             }
         }

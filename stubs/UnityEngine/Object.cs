@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         internal bool destroyed;
 
-        public string name { get; set; }
+        public virtual string name { get; set; }
 
         public static bool operator ==(Object a, Object b)
         {
@@ -237,6 +237,12 @@ namespace UnityEngine
         public Transform transform
         {
             get { return owner.transform; }
+        }
+
+        public override string name
+        {
+            get { return owner.name; }
+            set { owner.name = value; }
         }
 
         public string tag

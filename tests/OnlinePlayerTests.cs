@@ -30,6 +30,7 @@ public class OnlinePlayerTests : TestScene
         Engine.SetAxis("Jump", 1);
         Engine.Run(1);
         Engine.SetAxis("Jump", 0);
+        Engine.Run(1);
         Assert.Equal(2f, body.velocity.y, 3);
         Assert.Equal(3, Streamed(player)[2]);
 

@@ -10,14 +10,18 @@ namespace UnityEngine
         public Vector2 velocity;
         public float mass = 1;
         public bool isKinematic;
+        private Vector2 force;
 
+        // Applied at the next fixed step, as in Unity.
         public void AddForce(Vector2 force)
         {
-            velocity += force * (Time.fixedDeltaTime / mass);
+            this.force += force;
         }
 
         internal void Step()
         {
+            velocity += force * (Time.fixedDeltaTime / mass);
+            force = new Vector2(0, 0);
             if (!isKinematic)
             {
                 transform.position += (Vector3)(velocity * Time.fixedDeltaTime);

@@ -10,8 +10,8 @@ namespace UnityEngine
         public static float deltaTime { get { return 0.02f; } }
         public static float fixedDeltaTime { get { return 0.02f; } }
         public static float fixedUnscaledDeltaTime { get { return 0.02f; } }
-        public static float time { get; internal set; }
-        internal static float unscaledTime;
+        public static float time { get { return frameCount * 0.02f; } }
+        internal static float unscaledTime { get { return frameCount * 0.02f; } }
         internal static int frameCount;
     }
 

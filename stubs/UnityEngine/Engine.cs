@@ -23,8 +23,6 @@ namespace UnityEngine
             for (int f = 0; f < frames; f++)
             {
                 Time.frameCount++;
-                Time.time += Time.deltaTime;
-                Time.unscaledTime += Time.deltaTime;
                 foreach (MonoBehaviour mb in Live().Where(mb => !mb.started).ToList())
                 {
                     mb.started = true;

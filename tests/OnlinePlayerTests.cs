@@ -171,4 +171,31 @@ public class OnlinePlayerTests : TestScene
         Assert.True(Level.Cell(1).transform.GetChild(0).GetChild(1).gameObject.activeSelf);
         Assert.True(second == null);
     }
+
+    [Fact]
+    public void BowLookPicksItsArrowAndBulletsVanishOnContact()
+    {
+        Sprite[] looks = new Sprite[7];
+        for (int i = 0; i < looks.Length; i++)
+        {
+            looks[i] = new Sprite();
+        }
+        GameObject bow = Inactive("Bow");
+        SpriteRenderer sprite = bow.AddComponent<SpriteRenderer>();
+        bow.AddComponent<Automatic>();
+        Engine.Set(bow.AddComponent<BowChanger>(), "SpriteBow", looks);
+        GameObject bullet = Level.Node("Bullet");
+        bullet.AddComponent<Collider2D>();
+        bullet.AddComponent<Bullet>();
+        bow.SetActive(true);
+        Engine.Run(1);
+
+        int look = System.Array.IndexOf(looks, sprite.sprite);
+        Assert.Equal(new[] { "PI", "PI", "A", "S", "R", "G", "P" }[look], bow.GetComponent<Automatic>().pref);
+        Assert.Equal(look > 3 ? -0.75f : -1f, bow.transform.localScale.x);
+
+        bullet.SendMessage("OnCollisionEnter2D", new Collision2D(bow.AddComponent<Collider2D>()));
+        Engine.Run(1);
+        Assert.True(bullet == null);
+    }
 }

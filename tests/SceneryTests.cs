@@ -188,8 +188,8 @@ public class SceneryTests : TestScene
         JoinRoom();
         GameObject[] boxes = GameObject.FindGameObjectsWithTag("Box");
         Assert.Equal(6, boxes.Length);
-        Assert.Contains(boxes, b => b.transform.position == new Vector3(-4.5f, 5.5f, 0));
-        Assert.Contains(boxes, b => b.transform.position == new Vector3(4.5f, 3.5f, 0));
+        Assert.Contains(boxes, b => b.transform.position.Equals(new Vector3(-4.5f, 5.5f, 0)));
+        Assert.Contains(boxes, b => b.transform.position.Equals(new Vector3(4.5f, 3.5f, 0)));
         Assert.All(boxes, b => Assert.True(b.GetComponent<PhotonView>().isMine));
     }
 }

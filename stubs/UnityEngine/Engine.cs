@@ -211,7 +211,8 @@ namespace UnityEngine
             }
         }
 
-        internal static GameObject Copy(GameObject source)
+        // Copies the object, its children and their components' fields, places the copy and wakes it.
+        internal static GameObject Copy(GameObject source, Vector3 position, Quaternion rotation)
         {
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = Clone(source, null, map);
@@ -220,6 +221,8 @@ namespace UnityEngine
             {
                 CopyFields((Component)pair.Key, (Component)pair.Value, map);
             }
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             Wake(copy);
             return copy;
         }
@@ -255,7 +258,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in type.GetFields(Members | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsInitOnly || field.IsNotSerialized || (!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null && !(from is Transform)))
+                    if (field.IsInitOnly || field.GetCustomAttribute<NonSerializedAttribute>() != null || (!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null && !(from is Transform)))
                     {
                         continue;
                     }

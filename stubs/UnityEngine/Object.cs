@@ -29,11 +29,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return o != null;
-        }
-
         public override bool Equals(object other)
         {
             return other is Object o ? this == o : base.Equals(other);
@@ -67,17 +62,18 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object
         {
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
-            GameObject copy = Engine.Copy(source);
-            return original is GameObject ? (T)(Object)copy : (T)(Object)copy.GetComponent(original.GetType());
+            return Found(original, Engine.Copy(source, source.transform.position, source.transform.rotation));
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            T copy = Instantiate(original);
-            GameObject go = copy as GameObject ?? ((Component)(Object)copy).gameObject;
-            go.transform.position = position;
-            go.transform.rotation = rotation;
-            return copy;
+            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+            return Found(original, Engine.Copy(source, position, rotation));
+        }
+
+        private static T Found<T>(T original, GameObject copy) where T : Object
+        {
+            return original is GameObject ? (T)(Object)copy : (T)(Object)copy.GetComponent(original.GetType());
         }
     }
 
@@ -90,10 +86,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
         public int layer;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name, params Type[] components)
         {
@@ -109,11 +101,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return (Transform)components[0]; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf
@@ -248,7 +235,6 @@ namespace UnityEngine
         public string tag
         {
             get { return owner.tag; }
-            set { owner.tag = value; }
         }
 
         public T GetComponent<T>()

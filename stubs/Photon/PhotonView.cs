@@ -60,7 +60,7 @@ public class PhotonView : Photon.MonoBehaviour
             if (method != null && method.GetCustomAttribute<PunRPC>() != null)
             {
                 found = true;
-                Engine.Call(mb, () => method.Invoke(mb, parameters));
+                Engine.Call(() => method.Invoke(mb, parameters));
             }
         }
         if (!found)

@@ -158,12 +158,12 @@ namespace UnityEngine
             MethodInfo method = FindMethod(mb.GetType(), name, 0);
             if (method != null)
             {
-                Call(mb, () => method.Invoke(mb, null));
+                Call(() => method.Invoke(mb, null));
             }
         }
 
         // An exception in one callback is logged and the frame goes on, as in Unity.
-        internal static void Call(MonoBehaviour mb, Action action)
+        internal static void Call(Action action)
         {
             try
             {
@@ -175,8 +175,13 @@ namespace UnityEngine
             }
         }
 
+        // A yield resumes on a later frame than the one it was made in.
         private static bool Ready(Coroutine coroutine)
         {
+            if (coroutine.yieldedAt == Time.frameCount)
+            {
+                return false;
+            }
             switch (coroutine.waitingOn)
             {
                 case WaitForSeconds _:
@@ -193,7 +198,7 @@ namespace UnityEngine
         internal static void Step(MonoBehaviour mb, Coroutine coroutine)
         {
             bool more = false;
-            Call(mb, () => more = coroutine.routine.MoveNext());
+            Call(() => more = coroutine.routine.MoveNext());
             if (!more)
             {
                 coroutine.running = false;
@@ -201,6 +206,7 @@ namespace UnityEngine
                 return;
             }
             coroutine.waitingOn = coroutine.routine.Current;
+            coroutine.yieldedAt = Time.frameCount;
             if (coroutine.waitingOn is WaitForSeconds wait)
             {
                 coroutine.resumeAt = Time.time + wait.seconds;

@@ -195,7 +195,7 @@ namespace UnityEngine
                 if (method != null)
                 {
                     object[] args = method.GetParameters().Length == 0 ? null : new[] { value };
-                    Engine.Call(mb, () => method.Invoke(mb, args));
+                    Engine.Call(() => method.Invoke(mb, args));
                 }
             }
         }
@@ -259,6 +259,7 @@ namespace UnityEngine
         internal object waitingOn;
         internal bool running = true;
         internal float resumeAt;
+        internal int yieldedAt;
     }
 
     public class MonoBehaviour : Behaviour

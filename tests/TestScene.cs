@@ -31,13 +31,7 @@ public abstract class TestScene
 
     protected static GameObject Node(string name, GameObject parent = null, string tag = "Untagged")
     {
-        GameObject go = new GameObject(name);
-        go.tag = tag;
-        if (parent != null)
-        {
-            go.transform.parent = parent.transform;
-        }
-        return go;
+        return Level.Node(name, parent, tag);
     }
 
     protected static T Add<T>(string name, GameObject parent = null) where T : Component

@@ -59,21 +59,9 @@ namespace UnityEngine
                 .Where(c => !(c is Behaviour b) || b.enabled).ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
-            return Found(original, Engine.Copy(source, source.transform.position, source.transform.rotation));
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
-            return Found(original, Engine.Copy(source, position, rotation));
-        }
-
-        private static T Found<T>(T original, GameObject copy) where T : Object
-        {
-            return original is GameObject ? (T)(Object)copy : (T)(Object)copy.GetComponent(original.GetType());
+            return (T)(Object)Engine.Copy((GameObject)(Object)original, position, rotation);
         }
     }
 

@@ -88,7 +88,7 @@ public static class Level
         }
         player.AddComponent<Rigidbody2D>();
         player.AddComponent<Collider2D>();
-        player.AddComponent<Animator>();
+        Engine.SetController(player.AddComponent<Animator>(), "State", "Idle", "Walking", "Run", "Jump", "SitIdle", "SitRun", "NoWeaponRun", "NoWeaponIdle");
         GameObject hand = Node("Hand", player);
         Node("Body", player).AddComponent<SpriteRenderer>();
         Node("LegR", player);

@@ -35,11 +35,18 @@ public class OnlinePlayerTests : TestScene
         Assert.Equal(3, Streamed(player)[2]);
 
         Engine.Run(60);
-        Engine.SetAxis("Sit", 1);
+        foreach (int state in new[] { 4, 7 })
+        {
+            Engine.SetAxis("Sit", 1);
+            Engine.Run(1);
+            Engine.SetAxis("Sit", 0);
+            Engine.Run(30);
+            Assert.Equal(state, Streamed(player)[2]);
+        }
+        Engine.SetAxis("Horizontal", -1);
         Engine.Run(1);
-        Engine.SetAxis("Sit", 0);
-        Engine.Run(1);
-        Assert.Equal(4, Streamed(player)[2]);
+        Assert.Equal(-2f, body.velocity.x, 3);
+        Engine.SetAxis("Horizontal", 0);
 
         PlayerPrefs.SetInt("Joystick", 1);
         Engine.SetAxis("HorizontalShoot", 1);

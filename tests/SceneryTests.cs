@@ -161,20 +161,40 @@ public class SceneryTests : TestScene
     public void DoubleClickDestroysTheOwnedObjectButSlowClicksDoNot()
     {
         JoinRoom();
+        Level.Node("Main Camera", null, "MainCamera").AddComponent<InputToEvent>();
+        GameObject theirs = Level.Node("Their box");
+        theirs.transform.position = new Vector3(3, 0, 0);
+        theirs.AddComponent<PhotonView>().ownerId = PhotonServer.Join("Other", new Hashtable()).ID;
         GameObject box = Level.Node("Box");
         box.AddComponent<PhotonView>().ownerId = PhotonNetwork.player.ID;
-        box.AddComponent<OnDoubleclickDestroy>();
+        foreach (GameObject target in new[] { theirs, box })
+        {
+            target.AddComponent<Collider2D>();
+            target.AddComponent<OnDoubleclickDestroy>();
+        }
         Engine.Run(20);
 
-        box.SendMessage("OnClick");
+        Click(new Vector3(3.2f, 0.3f, 0));
+        Click(new Vector3(3.2f, 0.3f, 0));
+        Click(new Vector3(0.2f, 0.3f, 0));
         Engine.Run(15);
-        box.SendMessage("OnClick");
+        Click(new Vector3(0.2f, 0.3f, 0));
         Engine.Run(1);
+        Assert.True(theirs != null);
         Assert.True(box != null);
 
-        box.SendMessage("OnClick");
+        Click(new Vector3(0.2f, 0.3f, 0));
         Engine.Run(1);
         Assert.True(box == null);
+    }
+
+    // Presses and releases the pointer at a world point: 0.1 s from one click to the next.
+    private static void Click(Vector3 position)
+    {
+        Engine.SetPointer(position, true);
+        Engine.Run(1);
+        Engine.SetPointer(position, false);
+        Engine.Run(4);
     }
 
     [Fact]

@@ -20,6 +20,24 @@ public class SoloTests : TestScene
         Engine.Run(2);
         Assert.True(player.GetComponent<Rigidbody2D>().velocity.y > 0);
 
+        Engine.SetAxis("Jump", 0);
+        Touch(Pickup(1), player);
+        Engine.Run(60);
+        Animator animator = player.GetComponent<Animator>();
+        for (int press = 0; press < 2; press++)
+        {
+            Engine.SetAxis("Sit", 1);
+            Engine.Run(1);
+            Engine.SetAxis("Sit", 0);
+            Engine.Run(30);
+            Assert.Equal(press == 0, animator.GetCurrentAnimatorStateInfo(0).IsName("SitIdle"));
+        }
+        Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Idle"));
+        Engine.SetAxis("Horizontal", -1);
+        Engine.Run(1);
+        Assert.Equal(-2f, player.GetComponent<Rigidbody2D>().velocity.x, 3);
+        Engine.SetAxis("Horizontal", 0);
+
         PlayerPrefs.SetInt("Joystick", 1);
         Engine.SetAxis("HorizontalShoot", 1);
         Engine.SetAxis("VerticalShoot", 0.5f);

@@ -189,11 +189,15 @@ public static class GameObjectExtensions
     }
 }
 
-// Stand-in for PUN's InputToEvent: a drag is the pointer held and moved since it was pressed.
+// Stand-in for PUN's InputToEvent: a drag is the pointer held and moved since it was pressed, and a click
+// (pressed and released over the same object) sends that object OnClick. The object under the pointer is the
+// one whose active Collider2D box holds the pointer's position, read as a world point: this stand-in has no
+// renderer to project the screen through the camera.
 public class InputToEvent : UnityEngine.MonoBehaviour
 {
     private Vector3 pressPosition;
     private bool pressed;
+    private GameObject pressedOn;
 
     public bool Dragging { get; private set; }
 
@@ -203,6 +207,10 @@ public class InputToEvent : UnityEngine.MonoBehaviour
     {
         if (!Input.GetMouseButton(0))
         {
+            if (pressed && pressedOn != null && ObjectUnderPointer() == pressedOn)
+            {
+                pressedOn.SendMessage("OnClick");
+            }
             pressed = false;
             Dragging = false;
             return;
@@ -211,8 +219,15 @@ public class InputToEvent : UnityEngine.MonoBehaviour
         {
             pressed = true;
             pressPosition = Input.mousePosition;
+            pressedOn = ObjectUnderPointer();
         }
         DragVector = Input.mousePosition - pressPosition;
         Dragging = Dragging || ((Vector3)DragVector).magnitude > 0;
+    }
+
+    private static GameObject ObjectUnderPointer()
+    {
+        RaycastHit2D hit = Physics2D.Raycast(Input.mousePosition, new Vector2(0, 0), 0, ~0);
+        return hit ? hit.collider.gameObject : null;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Animator (values only), SpriteRenderer, Sprite, Camera and CanvasGroup.
+// Stand-in for the Unity engine: Animator (values, and a controller that maps one int parameter to states), SpriteRenderer, Sprite, Camera and CanvasGroup.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -9,6 +9,10 @@ namespace UnityEngine
         private readonly Dictionary<string, int> integers = new Dictionary<string, int>();
         private readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
         private string currentState = string.Empty;
+
+        // The controller a scene gives it (Engine.SetController): the state each value of the parameter names.
+        [SerializeField] internal string parameter;
+        [SerializeField] internal string[] states;
 
         public float speed = 1;
 
@@ -30,6 +34,15 @@ namespace UnityEngine
         public void Play(string stateName)
         {
             currentState = stateName;
+        }
+
+        internal void EnterSelectedState()
+        {
+            integers.TryGetValue(parameter, out int value);
+            if (value >= 0 && value < states.Length)
+            {
+                currentState = states[value];
+            }
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

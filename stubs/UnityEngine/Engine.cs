@@ -43,6 +43,10 @@ namespace UnityEngine
                         Call(mb, "Update");
                     }
                 }
+                foreach (Animator animator in Object.FindObjectsOfType<Animator>().Where(a => a.states != null))
+                {
+                    animator.EnterSelectedState();
+                }
                 foreach (MonoBehaviour mb in Live().ToList())
                 {
                     foreach (Coroutine coroutine in mb.coroutines.ToList())
@@ -83,6 +87,14 @@ namespace UnityEngine
                 prefab.isPrefab = true;
             }
             resources[path] = asset;
+        }
+
+        // Gives the animator a controller, as a scene does: after each frame's Updates it enters the state
+        // that the int parameter's value names (states[0] for 0, and so on).
+        public static void SetController(Animator animator, string parameter, params string[] states)
+        {
+            animator.parameter = parameter;
+            animator.states = states;
         }
 
         public static void SetKey(KeyCode key, bool down)

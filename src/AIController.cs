@@ -170,22 +170,23 @@ using UnityEngine;
 
         //Optimization Rotation
         {
-            leftHand.transform.localEulerAngles = new Vector3(0, 0, RotateHand(currentTarget)).normalized;
+            leftHand.transform.localEulerAngles = new Vector3(0, 0, RotateHand(currentTarget));
         }
 
         {
-            rightHand.transform.localEulerAngles = new Vector3(0, 0, RotateHand(currentTarget)).normalized;
+            rightHand.transform.localEulerAngles = new Vector3(0, 0, RotateHand(currentTarget));
 
             if (lastFifSec)
             {
                 lastFifSec = false;
                 for (int i = 0; i < targets.Count; i++)
                 {
-                    if (GameObjectExtensions.GetActive(targets[i].gameObject))
+                    if (GameObjectExtensions.GetActive(targets[i].gameObject) && targets[i] != transform)
                     {
                         if (Mathf.Abs(Vector3.Distance(transform.position, targets[i].transform.position)) < Mathf.Abs(Vector3.Distance(transform.position, currentTarget.position)))
                         {
                             currentTarget = targets[i];
+                            setterAIPath.target = currentTarget;
                         }
                     }
                 }
@@ -212,8 +213,8 @@ using UnityEngine;
 
                     transform.position = Vector3.Lerp(oldPos, newPos, offsetTime);
 
-                    leftHand.transform.localEulerAngles = Vector3.Lerp(oldRotL, newRotL, offsetTime);
-                    rightHand.transform.localEulerAngles = Vector3.Lerp(oldRotR, newRotR, offsetTime);
+                    leftHand.transform.localEulerAngles = new Vector3(0, 0, Mathf.LerpAngle(oldRotL.z, newRotL.z, offsetTime));
+                    rightHand.transform.localEulerAngles = new Vector3(0, 0, Mathf.LerpAngle(oldRotR.z, newRotR.z, offsetTime));
                 }
             }
         }
@@ -223,7 +224,8 @@ using UnityEngine;
     {
         float deltaX = transformEnemy.position.x - transform.position.x;
         float deltaY = transformEnemy.position.y - transform.position.y;
-        return Mathf.Atan2(deltaY, deltaX);
+        // Degrees, mirrored as the bot faces its target: 0 is level, positive is up.
+        return Mathf.Atan2(deltaY, Mathf.Abs(deltaX)) * Mathf.Rad2Deg;
     }
 
 		private void OnPhotonSerializeView (PhotonStream stream, PhotonMessageInfo info)

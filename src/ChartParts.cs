@@ -94,7 +94,13 @@ using UnityEngine;
         stream.Serialize(ref currentSkin);
         if (stream.isReading)
         {
-            currentSkin = (int)stream.PeekNext();
+            // Dresses a remote copy in the owner's skin: head, spine, then each pair of limbs shares
+            // a sprite (lower arms, upper arms, lower legs, upper legs).
+            GameObject[] parts = { head, spine, lefthandlower, righthandlower, lefthandupper, righthandupper, leftleglower, rightleglower, leftlegupper, rightlegupper };
+            for (int part = 0; part < parts.Length; part++)
+            {
+                parts[part].GetComponent<SpriteRenderer>().sprite = sprites[currentSkin * 6 + (part < 2 ? part : part / 2 + 1)];
+            }
         }
     }
 }

@@ -28,7 +28,7 @@ public class HandWeaponController : MonoBehaviour
         {
             charts = collision.gameObject.GetComponentInParent<ChartParts>();
 
-            if (collision.gameObject != null && wm != null)
+            if (charts != null && wm != null)
             {
                 if (collision.gameObject.layer == 0 || collision.gameObject.layer == 2)
                 {
@@ -48,7 +48,7 @@ public class HandWeaponController : MonoBehaviour
         {
             charts = collision.gameObject.GetComponentInParent<ChartParts>();
 
-            if (collision.gameObject != null && wms != null)
+            if (charts != null && wms != null)
             {
                 if (collision.gameObject.layer == 0 || collision.gameObject.layer == 2)
                 {

@@ -30,11 +30,11 @@ public class LifeController : Photon.MonoBehaviour
     #region RPC
 
     [PunRPC]
-    void RPCDeath()
+    void RPCDeath(int damager)
     {
         isDead = true;
-        // Kill++
-        if (photonView.ownerId == currentDamager)
+        // Kill++ on the client of the player who dealt the killing damage, unless it was its own
+        if (PhotonNetwork.player.ID == damager && damager != photonView.ownerId)
         {
             GameController.instance.AddKill();
         }
@@ -60,18 +60,23 @@ public class LifeController : Photon.MonoBehaviour
             {
                 health -= dmg;
                 if (health <= 0)
-                    photonView.RPC("RPCDeath", PhotonTargets.All);
+                    photonView.RPC("RPCDeath", PhotonTargets.All, currentDamager);
             }
             else
             {
                 armor -= dmg;
+                if (armor < 0)
+                {
+                    health += armor;
+                    armor = 0;
+                }
             }
         }
         else
         {
             health = 0;
             armor = 0;
-            photonView.RPC("RPCDeath", PhotonTargets.All);
+            photonView.RPC("RPCDeath", PhotonTargets.All, currentDamager);
         }
     }
 

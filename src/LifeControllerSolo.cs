@@ -22,6 +22,11 @@ public class LifeControllerSolo : MonoBehaviour
             else
             {
                 armor -= dmg;
+                if (armor < 0)
+                {
+                    health += armor;
+                    armor = 0;
+                }
             }
         }
         else

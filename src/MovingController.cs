@@ -106,8 +106,8 @@ public class MovingController : Photon.MonoBehaviour
                         // until the next packet.
                         offsetTime += Time.deltaTime * 9;
                         transform.position = Vector3.Lerp(oldPos, newPos, offsetTime);
-                        leftHand.transform.localEulerAngles = Vector3.Lerp(oldRotL, newRotL, offsetTime);
-                        rightHand.transform.localEulerAngles = Vector3.Lerp(oldRotR, newRotR, offsetTime);
+                        leftHand.transform.localEulerAngles = new Vector3(0, 0, Mathf.LerpAngle(oldRotL.z, newRotL.z, offsetTime));
+                        rightHand.transform.localEulerAngles = new Vector3(0, 0, Mathf.LerpAngle(oldRotR.z, newRotR.z, offsetTime));
                     }
                 }
             }
@@ -156,8 +156,8 @@ public class MovingController : Photon.MonoBehaviour
                     {
                         offsetTime += Time.deltaTime * 9;
                         transform.position = Vector3.Lerp(oldPos, newPos, offsetTime);
-                        leftHand.transform.localEulerAngles = Vector3.Lerp(oldRotL, newRotL, offsetTime);
-                        rightHand.transform.localEulerAngles = Vector3.Lerp(oldRotR, newRotR, offsetTime);
+                        leftHand.transform.localEulerAngles = new Vector3(0, 0, Mathf.LerpAngle(oldRotL.z, newRotL.z, offsetTime));
+                        rightHand.transform.localEulerAngles = new Vector3(0, 0, Mathf.LerpAngle(oldRotR.z, newRotR.z, offsetTime));
                     }
                 }
             }

@@ -49,7 +49,7 @@ public class OpenCase : MonoBehaviour
     {
         switch (number)
         {
-            case 1: case 4: case 7: case 13: case 16: case 20:
+            case 1: case 4: case 7: case 9: case 13: case 16: case 20:
                 winItem.sprite = winItems[0];
                 // GetInt returns 0 if "Money" was never saved.
                 PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + 500);

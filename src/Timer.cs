@@ -37,15 +37,16 @@ public class Timer : Photon.MonoBehaviour
                 PlayerPrefs.SetInt("numberLevel", 1);
             }
 
-            photonView.RPC("EndRound", PhotonTargets.All);
+            photonView.RPC("EndRound", PhotonTargets.All, PlayerPrefs.GetInt("numberLevel"));
         }
         
     }
 
     [PunRPC]
-    void EndRound()
+    void EndRound(int numberLevel)
     {
-        // The scene name comes from this client's own stored value, e.g. 3 gives MP_Level3.
+        // Every client stores and loads the master's level, e.g. 3 gives MP_Level3.
+        PlayerPrefs.SetInt("numberLevel", numberLevel);
         PhotonNetwork.LoadLevel("MP_Level" + PlayerPrefs.GetInt("numberLevel"));
     }
 

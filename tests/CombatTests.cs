@@ -57,6 +57,10 @@ public class CombatTests : TestScene
         Assert.Equal(PhotonNetwork.player.ID, life.currentDamager);
         Engine.Run(3);
         Assert.NotEqual(Color.white, bot.GetComponent<ChartParts>().head.GetComponent<SpriteRenderer>().color);
+
+        GameObject wall = Level.Node("Wall");
+        wall.AddComponent<Collider2D>();
+        Assert.DoesNotContain("Exception", Logged(() => Hit(player.GetComponent<WeaponManager>().weapons[0], wall)));
     }
 
     [Fact]
@@ -77,19 +81,21 @@ public class CombatTests : TestScene
         life.armor = 3;
 
         Hit(part, bullet);
-        Assert.Equal(-2, life.armor);
-        Assert.Equal(100, life.health);
+        Assert.Equal(0, life.armor);
+        Assert.Equal(98, life.health);
         Assert.Equal(2, life.currentDamager);
         Hit(part, bullet);
-        Assert.Equal(95, life.health);
+        Assert.Equal(93, life.health);
 
         PhotonPlayer other = PhotonServer.Join("Other", new Hashtable());
         GameObject rival = Level.Player(ownerId: other.ID);
         rival.GetComponent<LifeController>().kill = 2;
         life.health = 5;
         life.armor = 0;
+        bullet.GetComponent<Bullet>().ID = PhotonNetwork.player.ID;
         Hit(part, bullet);
         Assert.True(life.isDead);
+        Assert.Equal(0, PlayerPrefs.GetInt("KillCount"));
         Assert.False(player.activeSelf);
         Assert.Equal(2, GameUIController.instance.currentRank);
         Assert.Single(GameObject.FindGameObjectsWithTag("Drop"));
@@ -97,7 +103,7 @@ public class CombatTests : TestScene
     }
 
     [Fact]
-    public void LavaKillsAndTheBotsDeathCountsAKill()
+    public void LavaKillsAndOnlyThePlayersKillOfABotCounts()
     {
         JoinRoom();
         Level.Build();
@@ -111,6 +117,15 @@ public class CombatTests : TestScene
         Hit(bot, lava);
         Assert.True(bot.GetComponent<LifeController>().isDead);
         Assert.False(bot.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("KillCount"));
+
+        GameObject prey = Bot();
+        prey.GetComponent<LifeController>().armor = 0;
+        prey.GetComponent<LifeController>().health = 5;
+        Engine.SetAxis("Shoot", 1);
+        Engine.Run(1);
+        Hit(player.GetComponent<WeaponManager>().weapons[0], prey.GetComponent<ChartParts>().spine);
+        Assert.False(prey.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("KillCount"));
         Assert.Equal(1, player.GetComponent<LifeController>().kill);
         Assert.Equal(1, GameUIController.instance.currentRank);

@@ -84,6 +84,7 @@ public class LevelTests : TestScene
     public void RoundTimerCountsDownAndAtZeroMasterLoadsNextLevel()
     {
         JoinRoom();
+        PhotonServer.Join("Other", new Hashtable());
         PlayerPrefs.SetInt("numberLevel", 2);
         Timer timer = Timer(65.4f);
         Engine.Run(1);
@@ -93,6 +94,7 @@ public class LevelTests : TestScene
         Engine.Run(2);
         Assert.Equal("MP_Level3", SceneManager.GetActiveScene().name);
         Assert.Equal(3, PlayerPrefs.GetInt("numberLevel"));
+        Assert.Contains(PhotonServer.Sent, rpc => rpc.Method == "EndRound" && (int)rpc.Args[0] == 3);
     }
 
     [Fact]
@@ -142,6 +144,8 @@ public class LevelTests : TestScene
         Level.Build(0);
         GameObject player = Level.Player();
         player.transform.position = new Vector3(-20, 0, 0);
+        GameObject near = Level.Node("Near", null, "PlayerTarget");
+        near.transform.position = new Vector3(0, 200, 0);
         GameObject bot = Bot(Vector3.zero);
         AIController ai = bot.GetComponent<AIController>();
         Random.InitState(1);
@@ -160,12 +164,20 @@ public class LevelTests : TestScene
 
         player.transform.position = new Vector3(-5, 3, 0);
         ai.currentTarget = player.transform;
-        Engine.Run(2);
+        Engine.Run(1);
+        Assert.InRange(ai.leftHand.transform.localEulerAngles.z, 20f, 40f);
+        Engine.Run(1);
         Assert.Equal(0f, bot.GetComponent<Rigidbody2D>().velocity.x);
         Assert.True(bot.transform.position.y > 0);
         Engine.Run(260);
         Assert.True(Level.Bullets() > 0);
         Assert.Equal(0, Object.FindObjectsOfType<Bullet>()[0].ID);
+
+        near.transform.position = bot.transform.position + new Vector3(1, 0, 0);
+        ai.lastFifSec = true;
+        Engine.Run(1);
+        Assert.Same(near.transform, ai.currentTarget);
+        Assert.Same(near.transform, bot.GetComponent<AIDestinationSetter>().target);
     }
 
     [Fact]

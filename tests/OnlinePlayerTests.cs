@@ -80,6 +80,15 @@ public class OnlinePlayerTests : TestScene
         Engine.Run(10);
         Assert.Equal(2f, copy.transform.position.x, 3);
 
+        Transform hand = copy.GetComponent<MovingController>().leftHand.transform;
+        mine.GetComponent<MovingController>().leftHand.transform.localEulerAngles = new Vector3(0, 0, 5);
+        copy.GetComponent<PhotonView>().DeserializeView(new PhotonStream(false, Streamed(mine)), new PhotonMessageInfo());
+        Engine.Run(10);
+        mine.GetComponent<MovingController>().leftHand.transform.localEulerAngles = new Vector3(0, 0, 355);
+        copy.GetComponent<PhotonView>().DeserializeView(new PhotonStream(false, Streamed(mine)), new PhotonMessageInfo());
+        Engine.Run(1);
+        Assert.InRange(hand.localEulerAngles.z, 0f, 5f);
+
         mine.transform.position = new Vector3(10, 0, 0);
         copy.GetComponent<PhotonView>().DeserializeView(new PhotonStream(false, Streamed(mine)), new PhotonMessageInfo());
         Engine.Run(1);

@@ -86,6 +86,13 @@ public class SceneryTests : TestScene
             Assert.Same(sprites[17], Of(chart.leftlegupper));
         }
         Assert.Null(Of(remote.head));
+        PhotonStream stream = new PhotonStream(true, null);
+        stream.SendNext(3);
+        remote.photonView.ObservedComponents.Add(remote);
+        remote.photonView.DeserializeView(new PhotonStream(false, stream.ToArray()), new PhotonMessageInfo());
+        Assert.Same(sprites[18], Of(remote.head));
+        Assert.Same(sprites[21], Of(remote.lefthandupper));
+        Assert.Same(sprites[23], Of(remote.rightlegupper));
         int skin = System.Array.IndexOf(sprites, Of(bot.head));
         Assert.True(skin % 6 == 0 && skin < 30);
         Assert.Same(sprites[skin + 5], Of(bot.rightlegupper));

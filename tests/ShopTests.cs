@@ -206,7 +206,7 @@ public class ShopTests : TestScene
     [Fact]
     public void CaseRewardTableGivesCellsAndSkins()
     {
-        int[] wanted = { 2, 3, 6 };
+        int[] wanted = { 2, 3, 6, 9 };
         int[] seeds = new int[wanted.Length];
         for (int i = 0; i < wanted.Length; i++)
         {
@@ -230,5 +230,10 @@ public class ShopTests : TestScene
         Assert.Equal(1, PlayerPrefs.GetInt("OpenSkin1"));
         Assert.Same(winItems[10], winItem.sprite);
         Assert.Equal(0, PlayerPrefs.GetInt("Money"));
+
+        PlayerPrefs.SetInt("Money", 1000);
+        OpenCaseWith(seeds[3]);
+        Assert.Equal(500, PlayerPrefs.GetInt("Money"));
+        Assert.Same(winItems[0], winItem.sprite);
     }
 }

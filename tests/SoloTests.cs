@@ -126,9 +126,13 @@ public class SoloTests : TestScene
         GameObject fist = player.GetComponent<WeaponManagerSolo>().weapons[0];
 
         fist.SendMessage("OnCollisionEnter2D", new Collision2D(part.GetComponent<Collider2D>()));
-        Assert.Equal(-5, life.armor);
+        Assert.Equal(0, life.armor);
+        Assert.Equal(95, life.health);
         fist.SendMessage("OnCollisionEnter2D", new Collision2D(part.GetComponent<Collider2D>()));
-        Assert.Equal(90, life.health);
+        Assert.Equal(85, life.health);
+        GameObject wall = Level.Node("Wall");
+        wall.AddComponent<Collider2D>();
+        Assert.DoesNotContain("Exception", Logged(() => fist.SendMessage("OnCollisionEnter2D", new Collision2D(wall.GetComponent<Collider2D>()))));
 
         life.health = 10;
         fist.SendMessage("OnCollisionEnter2D", new Collision2D(part.GetComponent<Collider2D>()));

@@ -39,6 +39,17 @@ public abstract class TestScene
         return Node(name, parent).AddComponent<T>();
     }
 
+    // What the engine wrote to the console (its log) while the action ran.
+    protected static string Logged(System.Action action)
+    {
+        System.IO.TextWriter console = System.Console.Out;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.Console.SetOut(log);
+        action();
+        System.Console.SetOut(console);
+        return log.ToString();
+    }
+
     protected static void JoinRoom()
     {
         PhotonNetwork.ConnectUsingSettings("0.1");

@@ -29,5 +29,10 @@ namespace Assets.SimpleAndroidNotifications
             Scheduled.Add(notification);
             return notification.Id;
         }
+
+        public static void CancelAll()
+        {
+            Scheduled.Clear();
+        }
     }
 }

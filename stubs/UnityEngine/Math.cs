@@ -210,6 +210,13 @@ namespace UnityEngine
         }
 
         public static float Clamp01(float value) { return Clamp(value, 0, 1); }
+
+        // As Unity: eases from a to b by the shorter way round the circle, t clamped to 0..1.
+        public static float LerpAngle(float a, float b, float t)
+        {
+            float delta = ((b - a) % 360 + 540) % 360 - 180;
+            return a + delta * Clamp01(t);
+        }
     }
 
     public static class Random
